@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+
+
+using Newtonsoft.Json.Linq;
+using System.Drawing;
+
+namespace WelriTec { 
+/// <summary>
+/// Converts boards and items to and from JSON. Writing uses JavaScriptSerializer and reading uses
+/// Newtonsoft JObject, so field names must match on both sides, including the spelling "Heigh".
+/// </summary>
+class SymbolSerializer {
+	/// <summary>
+	/// Writes an object with an "Items" array plus "OrigX", "OrigY", "Width" and "Heigh" for the
+	/// board's origin and size. Unserialize reads it back.
+	/// </summary>
+	public static string Serialize(IBoard board)
+	{
+		List<Object> items = new List<Object>();
+		foreach(IBoardItem qt in board.getItems())
+		{
+			// Colours are stored as signed ARGB ints (opaque white is -1) and restored with
+			// Color.FromArgb.
+			items.Add( new
+				{
+					Text = qt.Text,
+					FontName = qt.FontName,
+					TextHeight = qt.TextHeight,
+					X = qt.X,
+					Y = qt.Y,
+					Width = qt.Width,
+					Heigh = qt.Heigh, 
+					FrameWidth = qt.FrameWidth,
+					CornerRadius = qt.CornerRadius,
+					BorderColor = qt.BorderColor.ToArgb(),
+					FillColor = qt.FillColor.ToArgb(),
+					Images = qt.getImages().Select( p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh } )					
+				});
+
+		}
+        Dictionary<String, Object> tmp = new Dictionary<string, object>();
+
+        tmp["Items"] = items;
+        
+		tmp["OrigX"] = board.BoardOrigin.X;
+		tmp["OrigY"] = board.BoardOrigin.Y;
+		tmp["Width"] = board.BoardSize.Width;
+		tmp["Heigh"] = board.BoardSize.Height;
+
+
+		System.Web.Script.Serialization.JavaScriptSerializer jsSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
+
+		string json = jsSerializer.Serialize(tmp);
+        
+		return json;
+	}
+	/// <summary>
+	/// Reads the format written by Serialize(IBoardItem), which is a bare JSON array. Only the
+	/// first element is used; an empty array throws, and a missing numeric field makes its cast
+	/// throw.
+	/// </summary>
+	public static IBoardItem UnserializeItem( string desc)
+	{
+		JArray jsItems = JArray.Parse(desc);
+
+		JObject jsonBoard = (JObject)jsItems[0];
+
+		IBoardItem qt = new BoardItem();
+		qt.Text = (string) jsonBoard["Text"];
+		qt.X = (float) jsonBoard["X"];
+		qt.Y = (float) jsonBoard["Y"];
+		qt.Width = (float) jsonBoard["Width"];
+		qt.Heigh= (float) jsonBoard["Heigh"];
+		qt.FrameWidth= (float) jsonBoard["FrameWidth"];
+		qt.CornerRadius = (float) jsonBoard["CornerRadius"];
+
+		qt.FontName = (string) jsonBoard["FontName"];
+		qt.TextHeight = (float) jsonBoard["TextHeight"];
+		qt.BorderColor = Color.FromArgb((int) jsonBoard["BorderColor"] );
+		qt.FillColor = Color.FromArgb((int) jsonBoard["FillColor"]);
+
+		JArray jsonImages = (JArray)jsonBoard["Images"];
+		for(int j=0;j<jsonImages.Count;j++)
+		{
+			JObject ji = (JObject)jsonImages[j];
+
+			SubImage o = new SubImage();
+			o.Path = (string)ji["Path"];
+			o.X = (float)ji["X"];
+			o.Y = (float)ji["Y"];
+			o.Width = (float)ji["Width"];
+			o.Heigh = (float)ji["Heigh"];
+
+			// An entry with a null Path goes to SetText. Only entries that have a path are added
+			// as images.
+			if( o.Path == null)
+				qt.SetText(o);
+			else
+				qt.addImage(o);
+
+		}
+		return qt;
+
+	}
+
+	/// <summary>
+	/// Writes a one-element array, not an object with "Items". Only UnserializeItem reads this
+	/// shape.
+	/// </summary>
+	public static string Serialize(IBoardItem item)
+	{
+		List<Object> items = new List<Object>();
+        items.Add(new
+        {
+            Text = item.Text,
+            FontName = item.FontName,
+            TextHeight = item.TextHeight,
+            X = item.X,
+            Y = item.Y,
+            Width = item.Width,
+            Heigh = item.Heigh,
+            FrameWidth = item.FrameWidth,
+            CornerRadius = item.CornerRadius,
+            BorderColor = item.BorderColor.ToArgb(),
+            FillColor = item.FillColor.ToArgb(),
+            Images = item.getImages().Select(p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh })
+        });
+
+        Dictionary<String, Object> tmp = new Dictionary<string, object>();
+
+		System.Web.Script.Serialization.JavaScriptSerializer jsSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
+		string json = jsSerializer.Serialize(items);
+		return json;
+	}
+    /// <summary>
+    /// Same item layout as Serialize(IBoard), but only the selected items are written and there is
+    /// no origin or size. UnserializeItems can read it.
+    /// </summary>
+    public static string SerializeSelected(IBoard board)
+    {
+        List<Object> items = new List<Object>();
+        foreach (IBoardItem qt in board.GetSelectedItems())
+        {
+            items.Add(new
+            {
+                Text = qt.Text,
+                FontName = qt.FontName,
+                TextHeight = qt.TextHeight,
+                X = qt.X,
+                Y = qt.Y,
+                Width = qt.Width,
+                Heigh = qt.Heigh,
+                FrameWidth = qt.FrameWidth,
+                CornerRadius = qt.CornerRadius,
+                BorderColor = qt.BorderColor.ToArgb(),
+                FillColor = qt.FillColor.ToArgb(),
+                Images = qt.getImages().Select(p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh })
+            });
+
+        }
+        Dictionary<String, Object> tmp = new Dictionary<string, object>();
+
+        tmp["Items"] = items;
+
+
+        System.Web.Script.Serialization.JavaScriptSerializer jsSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
+
+        string json = jsSerializer.Serialize(tmp);
+
+        return json;
+    }
+
+        /// <summary>
+        /// Distinct image paths across all items. Null and empty paths are skipped, and duplicates
+        /// collapse in the set.
+        /// </summary>
+        public static HashSet<string> GetFiles(IBoard board)
+        {
+            HashSet<string> files = new HashSet<string>();
+            foreach (IBoardItem qt in board.getItems())
+            {
+                foreach (string f in qt.getImages().Select(a => a.Path))
+                    if (f != null && f.Length > 0)
+                        files.Add(f);
+            }
+            return files;
+        }
+ #region Unserialization
+
+    /// <summary>
+    /// Reads "Items" from either board format but leaves the board's origin and size unchanged. A
+    /// document without "Items" fails at jsItems.Count.
+    /// </summary>
+    public static List<IBoardItem> UnserializeItems(IBoard ed, string desc)
+    {
+         List<IBoardItem> bl = new List<IBoardItem>();
+    
+		JObject json = JObject.Parse(desc);
+		var jsItems = (JArray)json["Items"];
+		for (int i = 0; i < jsItems.Count; i++)
+		{
+			JObject jsonBoard = (JObject)jsItems[i];
+
+			IBoardItem qt = new BoardItem();
+			qt.Text = (string)jsonBoard["Text"];
+			qt.X = (float)jsonBoard["X"];
+			qt.Y = (float)jsonBoard["Y"];
+			qt.Width = (float)jsonBoard["Width"];
+			qt.Heigh = (float)jsonBoard["Heigh"];
+			qt.FrameWidth = (float)jsonBoard["FrameWidth"];
+			qt.CornerRadius = (float)jsonBoard["CornerRadius"];
+
+			qt.FontName = (string)jsonBoard["FontName"];
+			qt.TextHeight = (float)jsonBoard["TextHeight"];
+			qt.BorderColor = Color.FromArgb((int)jsonBoard["BorderColor"]);
+			qt.FillColor = Color.FromArgb((int)jsonBoard["FillColor"]);
+
+			JArray jsonImages = (JArray)jsonBoard["Images"];
+			for (int j = 0; j < jsonImages.Count; j++)
+			{
+				JObject ji = (JObject)jsonImages[j];
+
+				SubImage o = new SubImage();
+				o.Path = (string)ji["Path"];
+				o.X = (float)ji["X"];
+				o.Y = (float)ji["Y"];
+				o.Width = (float)ji["Width"];
+				o.Heigh = (float)ji["Heigh"];
+
+				if (o.Path == null)
+					qt.SetText(o);
+				else
+					qt.addImage(o);
+			}
+            bl.Add(qt);
+		}
+		return bl;
+    }
+    /// <summary>
+    /// Applies origin and size to ed. The parsed items are only returned and are not added to the
+    /// board here.
+    /// </summary>
+    public static List<IBoardItem> Unserialize(IBoard ed, string desc)
+	{
+        List<IBoardItem> bl = new List<IBoardItem>();
+    
+		JObject json = JObject.Parse(desc);
+		var jsItems = (JArray)json["Items"];
+		// Geometry is set before any item is parsed, so if a later item fails, ed already carries
+		// the new origin and size.
+		ed.BoardOrigin = new PointF((float)json["OrigX"], (float)json["OrigY"]);
+		ed.BoardSize = new SizeF((float)json["Width"], (float)json["Heigh"]);
+		for (int i = 0; i < jsItems.Count; i++)
+		{
+			JObject jsonBoard = (JObject)jsItems[i];
+
+			IBoardItem qt = new BoardItem();
+			qt.Text = (string)jsonBoard["Text"];
+			qt.FontName = (string)jsonBoard["FontName"];
+			qt.TextHeight = (float)jsonBoard["TextHeight"];
+			qt.X = (float)jsonBoard["X"];
+			qt.Y = (float)jsonBoard["Y"];
+			qt.Width = (float)jsonBoard["Width"];
+			qt.Heigh= (float)jsonBoard["Heigh"];
+			qt.FrameWidth= (float)jsonBoard["FrameWidth"];
+			qt.CornerRadius = (float)jsonBoard["CornerRadius"];
+			qt.BorderColor = Color.FromArgb((int) jsonBoard["BorderColor"] );
+			qt.FillColor = Color.FromArgb((int) jsonBoard["FillColor"]);
+
+			JArray jsonImages = (JArray)jsonBoard["Images"];
+			for(int j=0;j<jsonImages.Count;j++)
+			{
+				JObject ji = (JObject)jsonImages[j];
+
+				SubImage o = new SubImage();
+				o.Path = (string)ji["Path"];
+				o.X = (float)ji["X"];
+				o.Y = (float)ji["Y"];
+				o.Width = (float)ji["Width"];
+				o.Heigh = (float)ji["Heigh"];
+
+				if( o.Path == null)
+					qt.SetText(o);
+				else
+					qt.addImage(o);
+
+			}
+            bl.Add(qt);
+
+		}
+
+       return bl;
+    }
+    public static bool saveToFile(string fname, string description, HashSet<string> files)
+    {
+        return true;
+    }
+ #endregion
+    }
+
+}
