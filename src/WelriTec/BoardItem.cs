@@ -175,7 +175,7 @@ namespace WelriTec
                 image = value;
                 // The file is loaded as soon as the path is set, so a path that does not exist
                 // makes Image.FromFile throw here.
-                this.imageBody = System.Drawing.Image.FromFile(this.image);
+                this.imageBody = value == null ? null : System.Drawing.Image.FromFile(this.image);
             }
         }
 

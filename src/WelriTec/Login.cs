@@ -91,6 +91,7 @@ namespace WelriTec {
 
             folder_icon = Properties.Resources.folder_icon;
             this.MouseWheel += new System.Windows.Forms.MouseEventHandler(OnMouseWheel);
+            setPath("");
         }
 
 

@@ -295,9 +295,29 @@ class SymbolSerializer {
 
        return bl;
     }
+    /// <summary>
+    /// Writes the board file: a zip holding the description and a copy of each listed file,
+    /// stored under its path. Returns whether the file was written.
+    /// </summary>
     public static bool saveToFile(string fname, string description, HashSet<string> files)
     {
-        return true;
+        try
+        {
+            using (ZipArchive zip = new ZipArchive(File.Create(fname), ZipArchiveMode.Create))
+            {
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry(FileContent.DESCRIPTION).Open()))
+                    w.Write(description);
+                foreach (string f in files)
+                    using (Stream s = zip.CreateEntry(f).Open())
+                        DataRouter.getInstance().getStream(f).CopyTo(s);
+            }
+            return true;
+        }
+        catch (Exception e)
+        {
+            System.Diagnostics.Trace.WriteLine(e);
+            return false;
+        }
     }
  #endregion
     }

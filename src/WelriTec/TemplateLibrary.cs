@@ -41,8 +41,8 @@ namespace WelriTec {
         }
 
         private void ValidateAndAdd(string path) {
-            string thumb = path + "\\thumb";
-            string templateBrd = path + "\\brd";
+            string thumb = Path.Combine(path, "thumb");
+            string templateBrd = Path.Combine(path, "brd");
 
             Trace.WriteLine("t>> " + thumb);
             Trace.WriteLine("b>> " + templateBrd);

@@ -1,0 +1,6 @@
+namespace WelriTec
+{
+    public class AppMainSettings
+    {
+    }
+}

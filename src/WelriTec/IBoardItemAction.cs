@@ -1,0 +1,7 @@
+namespace WelriTec
+{
+    public interface IBoardItemAction
+    {
+        void invoke(IBoardItem item);
+    }
+}
