@@ -4,9 +4,7 @@
  * Built by src/WelriTec/WelriTec.csproj and mapped in src/WelriTec/App.config. */
 typedef void GpPath;
 typedef void GpRegion;
-typedef struct { unsigned int version; void *callback; int suppressThread; int suppressCodecs; } StartupInput;
 
-extern int GdiplusStartup(unsigned long *token, const StartupInput *input, void *output);
 extern int GdipCreatePath(int fillMode, GpPath **path);
 extern int GdipAddPathArc(GpPath *path, float x, float y, float w, float h, float start, float sweep);
 extern int GdipClosePathFigure(GpPath *path);
@@ -18,13 +16,8 @@ void *CreateRoundRectRgn(int left, int top, int right, int bottom, int ew, int e
 {
     GpPath *path = 0;
     GpRegion *region = 0;
-    if (GdipCreatePath(0, &path) != 0) {
-        unsigned long token;
-        StartupInput input = { 1, 0, 0, 0 };
-        GdiplusStartup(&token, &input, 0);
-        if (GdipCreatePath(0, &path) != 0)
-            return 0;
-    }
+    if (GdipCreatePath(0, &path) != 0)
+        return 0;
     GdipAddPathArc(path, left, top, ew, eh, 180, 90);
     GdipAddPathArc(path, right - ew, top, ew, eh, 270, 90);
     GdipAddPathArc(path, right - ew, bottom - eh, ew, eh, 0, 90);
