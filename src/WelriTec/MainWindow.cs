@@ -56,20 +56,28 @@ namespace WelriTec
 
             MenuStrip menu = new MenuStrip();
             menu.Items.Add(new ToolStripMenuItem("Plik", null,
-                new ToolStripMenuItem("Otwórz…", null, open_Click, Keys.Control | Keys.O),
-                new ToolStripMenuItem("Zapisz…", null, save_Click, Keys.Control | Keys.S)));
+                MenuItem("Otwórz…", open_Click, Keys.Control | Keys.O),
+                MenuItem("Zapisz…", save_Click, Keys.Control | Keys.S)));
             menu.Items.Add(new ToolStripMenuItem("Edycja", null,
-                new ToolStripMenuItem("Kopiuj", null, copy_Click, Keys.Control | Keys.C),
-                new ToolStripMenuItem("Wklej", null, paste_Click, Keys.Control | Keys.V),
-                new ToolStripMenuItem("Wyrównaj do siatki", null, align_Click),
-                new ToolStripMenuItem("Rozmieść", null, distribute_Click)));
-            menu.Items.Add(new ToolStripMenuItem("Symbole…", null, symbols_Click, Keys.Control | Keys.F));
-            menu.Items.Add(new ToolStripMenuItem("Szablony…", null, templates_Click));
+                MenuItem("Kopiuj", copy_Click, Keys.Control | Keys.C),
+                MenuItem("Wklej", paste_Click, Keys.Control | Keys.V),
+                MenuItem("Wyrównaj do siatki", align_Click),
+                MenuItem("Rozmieść", distribute_Click)));
+            menu.Items.Add(MenuItem("Symbole…", symbols_Click, Keys.Control | Keys.F));
+            menu.Items.Add(MenuItem("Szablony…", templates_Click));
             Controls.Add(menu);
             MainMenuStrip = menu;
 
             BoardSize = new SizeF(297, 210);
             ClientSize = new Size(Px(boardSize.Width) + 2 * MARGIN, Px(boardSize.Height) + 2 * MARGIN + menu.Height);
+        }
+
+        /// <summary>
+        /// ShortcutKeys is set on its own: Mono's constructor that takes the keys drops them.
+        /// </summary>
+        static ToolStripMenuItem MenuItem(string text, EventHandler click, Keys keys = Keys.None)
+        {
+            return new ToolStripMenuItem(text, null, click) { ShortcutKeys = keys };
         }
 
         static int Px(float units)
