@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FenbeNor;
 using WelriTec;
@@ -41,6 +42,33 @@ namespace WelriTec.Tests
             finally
             {
                 Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void SymbolSearch_CountsTheMatchingSymbolsOfAllPackages()
+        {
+            using (MainWindow w = new MainWindow())
+            {
+                LibSearchResults library = LibSearchResults.showLibrary(w, "O");
+                Assert.Equal("Pasujących symboli: 3", library.Controls.Find("description", true).Single().Text);
+                library.Hide();
+            }
+        }
+
+        [Fact]
+        public void TemplateThumbnail_ClickLoadsItsBoard()
+        {
+            using (MainWindow w = new MainWindow())
+            {
+                TemplateLibrary library = TemplateLibrary.showLibrary(w);
+                TemplateThumbViewer thumb = (TemplateThumbViewer)library.Controls[0].Controls.Cast<Control>().Single();
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(thumb, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+
+                Assert.False(library.Visible);
+                Assert.Equal(new[] { "dom", "kot", "pies" }, w.getItems().Select(a => a.Text));
+                Assert.NotNull(w.getItems()[0].GetGraphics().Single().Image);
             }
         }
 
