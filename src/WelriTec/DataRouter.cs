@@ -45,8 +45,8 @@ namespace WelriTec
 
         private string ToFile(string path)
         {
-            string rel = path.StartsWith(PKG_PREFIX) ? path.Substring(PKG_PREFIX.Length) : path;
-            return Path.Combine(root, rel.Trim('/').Replace('/', Path.DirectorySeparatorChar));
+            string rel = path.Substring(PKG_PREFIX.Length).Trim('/');
+            return Path.Combine(root, rel.Replace('/', Path.DirectorySeparatorChar));
         }
 
         private DataEntry MakeEntry(string file, bool isDir)
@@ -67,7 +67,7 @@ namespace WelriTec
         public List<DataEntry> list(string path)
         {
             string dir = ToFile(path);
-            if (dir == root || !Directory.Exists(dir)) return new List<DataEntry>();
+            if (dir == root) return new List<DataEntry>();
             return Directory.GetDirectories(dir).Select(d => MakeEntry(d, true))
                 .Concat(Directory.GetFiles(dir).Select(f => MakeEntry(f, false))).ToList();
         }
@@ -78,11 +78,9 @@ namespace WelriTec
         /// </summary>
         public List<DataEntry> find(string path)
         {
-            string rel = path.Substring(PKG_PREFIX.Length);
-            int slash = rel.IndexOf('/');
-            string dir = ToFile(rel.Substring(0, slash));
-            string phrase = rel.Substring(slash + 1);
-            if (!Directory.Exists(dir)) return new List<DataEntry>();
+            int slash = path.IndexOf('/', PKG_PREFIX.Length);
+            string dir = ToFile(path.Substring(0, slash));
+            string phrase = path.Substring(slash + 1);
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
                 .Where(f => Path.GetFileName(f).IndexOf(phrase, StringComparison.OrdinalIgnoreCase) >= 0)
                 .Select(f => MakeEntry(f, false)).ToList();

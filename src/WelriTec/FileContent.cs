@@ -29,10 +29,6 @@ namespace WelriTec
                     }
                 }
             }
-            if (!HasEntry(DESCRIPTION))
-            {
-                throw new InvalidDataException("no board description in " + fname);
-            }
         }
 
         public string Description

@@ -8,8 +8,8 @@ namespace WelriTec
         string Text { get; set; }
         string FontName { get; set; }
         float TextHeight { get; set; }
-        Color TextColor { get; set; }
-        Font DrawableFont { get; set; }
+        Color TextColor { get; }
+        Font DrawableFont { get; }
         float X { get; set; }
         float Y { get; set; }
         float Width { get; set; }
@@ -18,8 +18,8 @@ namespace WelriTec
         float CornerRadius { get; set; }
         Color BorderColor { get; set; }
         Color FillColor { get; set; }
-        float HorizontalCenter { get; set; }
-        float VerticalCenter { get; set; }
+        float HorizontalCenter { get; }
+        float VerticalCenter { get; }
         RectangleF Rect { get; set; }
         ItemState State { get; set; }
 

@@ -280,7 +280,6 @@ namespace WelriTec
         void distribute_Click(object sender, EventArgs e)
         {
             ItemsDistributor2.Distribute(GetSelectedItems());
-            board.Invalidate();
         }
 
         void symbols_Click(object sender, EventArgs e)

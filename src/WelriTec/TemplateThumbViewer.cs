@@ -18,7 +18,6 @@ namespace WelriTec
         public TemplateThumbViewer()
         {
             this.DoubleBuffered = true;
-            this.Cursor = Cursors.Hand;
         }
 
         public Image Image
