@@ -124,13 +124,11 @@ namespace WelriTec
             var deltax = c == 1 ? 0: w / (c - 1);
             var deltay = r == 1 ? 0: h / (r - 1);
             
-            // x is set once here, not reset for each center, so later centers are measured against
-            // lattice columns shifted further right.
-            var x = left;
-
             for (int wanii = 0; wanii < centers.Count; wanii++)
             {
                 var center = centers[wanii];
+                // Each center is measured against the same lattice, from its left column on.
+                var x = left;
 
                 for (int i = 0; i < c; i++)
                 {

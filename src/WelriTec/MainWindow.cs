@@ -39,10 +39,13 @@ namespace WelriTec
         DoubleBufferedPanel board;
 
         PointF dragStart;
+        Point dragStartPx;
         IBoardItem gripItem;
         ResizerMode gripMode;
         // The selected items' places when the mouse went down; null when no drag is on.
         Dictionary<IBoardItem, RectangleF> dragRects;
+        // The board file the items were opened from, whose picture copies paste and save take.
+        FileContent content;
 
         public MainWindow()
         {
@@ -190,6 +193,7 @@ namespace WelriTec
         internal void board_MouseDown(object sender, MouseEventArgs e)
         {
             dragStart = ToBoard(e.Location);
+            dragStartPx = e.Location;
             gripItem = null;
             foreach (IBoardItem it in GetSelectedItems())
                 for (ResizerMode m = ResizerMode.T; m < ResizerMode.NONE; m++)
@@ -220,9 +224,9 @@ namespace WelriTec
         internal void board_MouseMove(object sender, MouseEventArgs e)
         {
             if (dragRects == null || e.Button != MouseButtons.Left) return;
-            PointF p = ToBoard(e.Location);
-            float dx = p.X - dragStart.X;
-            float dy = p.Y - dragStart.Y;
+            // Taken from the pixels, so a whole number of grid steps comes out whole for every item.
+            float dx = (e.X - dragStartPx.X) / ZOOM;
+            float dy = (e.Y - dragStartPx.Y) / ZOOM;
             if (dx == 0 && dy == 0) return;
 
             if (gripItem != null)
@@ -258,7 +262,7 @@ namespace WelriTec
         internal void paste_Click(object sender, EventArgs e)
         {
             List<IBoardItem> pasted = SymbolSerializer.UnserializeItems(this, Clipboard.GetText());
-            LoadPictures(pasted, null);
+            LoadPictures(pasted, content);
             items.AddRange(pasted);
             SelectOnly(pasted);
         }
@@ -316,7 +320,7 @@ namespace WelriTec
 
         public bool SaveBoard(string fname)
         {
-            return SymbolSerializer.saveToFile(fname, SymbolSerializer.Serialize(this), SymbolSerializer.GetFiles(this));
+            return SymbolSerializer.saveToFile(fname, SymbolSerializer.Serialize(this), SymbolSerializer.GetFiles(this), content);
         }
 
         /// <summary>
@@ -333,6 +337,7 @@ namespace WelriTec
                 List<IBoardItem> opened = SymbolSerializer.Unserialize(this, fc.Description);
                 LoadPictures(opened, fc);
                 items = opened;
+                content = fc;
                 board.Invalidate();
                 return true;
             }

@@ -297,9 +297,9 @@ class SymbolSerializer {
     }
     /// <summary>
     /// Writes the board file: a zip holding the description and a copy of each listed file,
-    /// stored under its path. Returns whether the file was written.
+    /// stored under its path, taken from fc where it holds it. Returns whether the file was written.
     /// </summary>
-    public static bool saveToFile(string fname, string description, HashSet<string> files)
+    public static bool saveToFile(string fname, string description, HashSet<string> files, FileContent fc)
     {
         try
         {
@@ -309,7 +309,7 @@ class SymbolSerializer {
                     w.Write(description);
                 foreach (string f in files)
                     using (Stream s = zip.CreateEntry(f).Open())
-                        DataRouter.getInstance().getStream(f).CopyTo(s);
+                        DataRouter.getInstance().getStream(fc, f).CopyTo(s);
             }
             return true;
         }

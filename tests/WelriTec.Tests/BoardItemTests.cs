@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using WelriTec;
 using Xunit;
 
@@ -13,6 +16,23 @@ namespace WelriTec.Tests
             BoardItem item = new BoardItem();
             item.MoveTo(x, y);
             return item;
+        }
+
+        [Fact]
+        public void Distribute_RanksOneRowOfThreeAsThreeColumns()
+        {
+            StringWriter traced = new StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(traced);
+            Trace.Listeners.Add(listener);
+            try
+            {
+                ItemsDistributor2.Distribute(new List<IBoardItem> { Item(0, 0), Item(40, 0), Item(80, 0) });
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+            Assert.Contains("winner is: 320 [3, 1]", traced.ToString());
         }
 
         [Fact]

@@ -61,6 +61,14 @@ namespace WelriTec.Tests
 
                 Drag(w, 100, 100, 0, 0);
                 Assert.Empty(w.GetSelectedItems());
+
+                // 45 pixels are 15 mm, three grid steps, for every selected item.
+                a.MoveTo(10, 10);
+                a.State = b.State = ItemState.Selected;
+                w.board_MouseDown(null, new MouseEventArgs(MouseButtons.Left, 1, 81, 50, 0));
+                w.board_MouseMove(null, new MouseEventArgs(MouseButtons.Left, 1, 126, 50, 0));
+                Assert.Equal(new PointF(25, 10), a.Location);
+                Assert.Equal(new PointF(75, 10), b.Location);
             }
         }
 
@@ -128,16 +136,21 @@ namespace WelriTec.Tests
                 try
                 {
                     Assert.True(opened.LoadBoard(file));
+                    opened.getItems()[0].State = ItemState.Selected;
+                    opened.copy_Click(null, null);
+                    opened.paste_Click(null, null);
+                    Assert.True(opened.SaveBoard(file));
+                    Assert.True(w.LoadBoard(file));
                 }
                 finally
                 {
                     Directory.Move(pakiety + ".off", pakiety);
                 }
-                IBoardItem item = opened.getItems().Single();
-                Assert.Equal(new SizeF(210, 297), opened.BoardSize);
-                Assert.Equal(new PointF(25, 30), new PointF(item.X, item.Y));
-                Assert.Equal("kot", item.Text);
-                Assert.NotNull(item.GetGraphics().Single().Image);
+                Assert.Equal(new SizeF(210, 297), w.BoardSize);
+                Assert.Equal(new PointF(25, 30), w.getItems()[0].Rect.Location);
+                Assert.Equal(2, w.getItems().Count);
+                Assert.All(w.getItems(), item => Assert.Equal("kot", item.Text));
+                Assert.All(w.getItems(), item => Assert.NotNull(item.GetGraphics().Single().Image));
             }
             File.Delete(file);
         }
