@@ -38,7 +38,6 @@ namespace WelriTec
         SizeF boardSize;
         DoubleBufferedPanel board;
 
-        PointF dragStart;
         Point dragStartPx;
         IBoardItem gripItem;
         ResizerMode gripMode;
@@ -192,7 +191,7 @@ namespace WelriTec
         /// </summary>
         internal void board_MouseDown(object sender, MouseEventArgs e)
         {
-            dragStart = ToBoard(e.Location);
+            PointF dragStart = ToBoard(e.Location);
             dragStartPx = e.Location;
             gripItem = null;
             foreach (IBoardItem it in GetSelectedItems())
