@@ -326,7 +326,7 @@ namespace WelriTec
 
         /// <summary>
         /// Returns false without changing anything when the new top-left would be negative or
-        /// either side is under 15.
+        /// either side, once snapped, is under 15.
         /// </summary>
         bool setRect(float x, float y, float w, float h, float snap)
         {
@@ -334,18 +334,18 @@ namespace WelriTec
             {
                 return false;
             }
+            if (snap != 0)
+            {
+                // Snapping truncates toward zero, so the size only shrinks to a grid step, e.g. w
+                // = 37, snap = 5 gives 35. The minimum is checked on the snapped size.
+                h = (((int)(h / snap))) * snap;
+                w = (((int)(w / snap))) * snap;
+            }
             if (w < 15 || h < 15)
             {
                 return false;
             }
             Location = new PointF(x, y);
-            if (snap != 0)
-            {
-                // Snapping truncates toward zero, so the size only shrinks to a grid step, e.g. w
-                // = 37, snap = 5 gives 35.
-                h = (((int)(h / snap))) * snap;
-                w = (((int)(w / snap))) * snap;
-            }
             // Both setters call ResizeContents, so sub-images are rescaled twice per call.
             Heigh = h;
             Width = w;

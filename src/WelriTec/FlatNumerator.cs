@@ -86,8 +86,8 @@ namespace WelriTec
             float segment = (float)(Maximum - Minimum);
 
             // Spacing between labels over the width left after the Begin and End margins, e.g.
-            // width 220, margins 10 each, range 0..4 gives 50.
-            var delta = (w - _begin - _end) / (segment);
+            // width 220, margins 10 each, range 0..4 gives 50. A range of one value has no spacing.
+            var delta = segment == 0 ? 0 : (w - _begin - _end) / (segment);
 
             // lastx is never advanced; each label position comes from lastx plus i steps.
             float lastx = (float)_begin;

@@ -104,9 +104,11 @@ namespace WelriTec
             e.Graphics.FillPath(g, path);
             e.Graphics.DrawPath(p, path);
 
-            // The brush and pen are created on every paint, so they are released here each time.
+            // The brush, pen and path are created on every paint, so they are released here each
+            // time.
             g.Dispose();
             p.Dispose();
+            path.Dispose();
         }
     }
 }

@@ -71,12 +71,12 @@ namespace WelriTec {
         static int itemImageX = (itemW - itemImageW) / 2;
         static int itemImageY = 13;
         static int itemLabelW = itemW - 12;
-        static int itemLabelH = itemH - itemLabelY;
-        static int itemLabelX = (itemW - itemLabelW) / 2;
         /// <summary>
         /// 13 + 80 + 4 = 97, so the label starts just below the image.
         /// </summary>
         static int itemLabelY = itemImageY + itemImageH + 4;
+        static int itemLabelH = itemH - itemLabelY;
+        static int itemLabelX = (itemW - itemLabelW) / 2;
 
         public LibSearchResults(MainWindow o) {
             owner = o;
@@ -136,7 +136,8 @@ namespace WelriTec {
 
         void rethink() {
             var w = container.Width = overPanel.ClientSize.Width - 2;
-            var newCols = w / itemW;
+            // At least one column, so a window narrower than one item still lays out its rows.
+            var newCols = Math.Max(1, w / itemW);
 
             // The layout is recomputed only when the column count or the number of items changed.
             // lastItemsCount makes a new result list re-lay the grid even at the same width.

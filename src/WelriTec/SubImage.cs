@@ -40,8 +40,10 @@ namespace WelriTec
         public void ObeyRatio(float ow, float oh)
         {
             float r = ow / oh;
-            // Height is recalculated from the current Width and the stored ratio.
-            this.Heigh = Width / wToH;
+            // Height is recalculated from the current Width and the stored ratio; with no ratio
+            // yet (0), as in setRect, the size is left as it is.
+            if (wToH > 0)
+                this.Heigh = Width / wToH;
         }
 
         private float w = DEF_W;

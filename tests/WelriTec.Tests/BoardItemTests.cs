@@ -88,6 +88,10 @@ namespace WelriTec.Tests
             Assert.True(img.ResizeBy(ResizerMode.B, 0, 10));
             Assert.Equal(30, img.Heigh);
             Assert.Equal(60, img.Width);
+
+            SubImage unloaded = new SubImage();
+            unloaded.ObeyRatio(40, 40);
+            Assert.Equal(SubImage.DEF_H, unloaded.Heigh);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using FenbeNor;
 using WelriTec;
@@ -52,6 +54,13 @@ namespace WelriTec.Tests
             {
                 LibSearchResults library = LibSearchResults.showLibrary(w, "O");
                 Assert.Equal("Pasujących symboli: 3", library.Controls.Find("description", true).Single().Text);
+                // A grid narrower than one symbol lays out without an error.
+                Exception thrown = null;
+                ThreadExceptionEventHandler caught = (s, a) => thrown = a.Exception;
+                Application.ThreadException += caught;
+                library.Controls.Find("overPanel", true).Single().Width = 100;
+                Application.ThreadException -= caught;
+                Assert.Null(thrown);
                 library.Hide();
             }
         }
@@ -89,6 +98,15 @@ namespace WelriTec.Tests
                 {
                     panel.DrawToBitmap(bmp, new Rectangle(0, 0, 100, 60));
                     Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(50, 30).ToArgb());
+                }
+
+                numerator.Maximum = 0;
+                using (Bitmap bmp = new Bitmap(220, 20))
+                {
+                    numerator.DrawToBitmap(bmp, new Rectangle(0, 0, 220, 20));
+                    // The one label stands centred on Begin.
+                    var dark = Enumerable.Range(0, 220 * 20).Where(i => bmp.GetPixel(i % 220, i / 220).R < 100).Select(i => i % 220).ToList();
+                    Assert.InRange(10, dark.Min(), dark.Max());
                 }
             }
         }
