@@ -53,8 +53,10 @@ namespace WelriTec
             init();
             MemoryStream ms = new MemoryStream();
             CryptoStream src = new CryptoStream(ms, decryptor, CryptoStreamMode.Write);
-            
-            return src;
+            src.Write(input, 0, input.Length);
+            src.FlushFinalBlock();
+            ms.Position = 0;
+            return ms;
         }
 
         public static Stream Decrypt(Stream ms)

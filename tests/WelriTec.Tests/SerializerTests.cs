@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using Microsoft.Win32;
 using WelriTec;
@@ -96,6 +97,11 @@ namespace WelriTec.Tests
             string secret = Encryption.Encrypt(text);
             Assert.NotEqual(text, secret);
             Assert.Equal(text, Encryption.Decrypt(secret));
+
+            byte[] bytes = { 1, 2, 3, 250 };
+            MemoryStream back = new MemoryStream();
+            Encryption.Decrypt(Encryption.Encrypt(bytes)).CopyTo(back);
+            Assert.Equal(bytes, back.ToArray());
         }
 
         static void ClearCode()
