@@ -54,7 +54,7 @@ namespace WelriTec {
             this.overPanel.Size = new System.Drawing.Size(769, 448);
             this.overPanel.TabIndex = 1;
             this.overPanel.Scroll += new System.Windows.Forms.ScrollEventHandler(this.overPanel_Scroll);
-            this.overPanel.Resize += new System.EventHandler(this.panel2_Resize);
+            this.overPanel.Resize += new System.EventHandler(this.overPanel_Resize);
             // 
             // container
             // 
@@ -139,7 +139,7 @@ namespace WelriTec {
             this.Name = "LibSearchResults";
             this.Text = "Wyszukiwanie symboli";
             this.TopMost = true;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SymbolsLibrary2_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LibSearchResults_FormClosing);
             this.overPanel.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.panel1.ResumeLayout(false);

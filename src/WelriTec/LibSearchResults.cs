@@ -1,5 +1,4 @@
 using FenbeNor;
-using WelriTec;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -108,7 +107,7 @@ namespace WelriTec {
 
 
 
-        protected void SymbolsLibrary2_FormClosing(object sender, FormClosingEventArgs e) {
+        protected void LibSearchResults_FormClosing(object sender, FormClosingEventArgs e) {
             // Closing is cancelled and the form only hidden, so the single instance kept by
             // getInstance stays usable and is reused by later showLibrary calls.
             e.Cancel = true;
@@ -130,8 +129,7 @@ namespace WelriTec {
             }
         }
         ResultItem makeItem(String label, String path, String imagePath = null) {
-            var res = new ResultItem(label, path, imagePath);
-            return res;
+            return new ResultItem(label, path, imagePath);
         }
 
         void rethink() {
@@ -205,7 +203,7 @@ namespace WelriTec {
             mask = s.Text;
         }
 
-        void panel2_Resize(object sender, EventArgs e) {
+        void overPanel_Resize(object sender, EventArgs e) {
             rethink();
         }
 
