@@ -124,9 +124,9 @@ namespace WelriTec
             var deltax = c == 1 ? 0: w / (c - 1);
             var deltay = r == 1 ? 0: h / (r - 1);
             
-            for (int wanii = 0; wanii < centers.Count; wanii++)
+            for (int centerIndex = 0; centerIndex < centers.Count; centerIndex++)
             {
-                var center = centers[wanii];
+                var center = centers[centerIndex];
                 // Each center is measured against the same lattice, from its left column on.
                 var x = left;
 
@@ -138,10 +138,10 @@ namespace WelriTec
                     {
                         var d = Distance(center, x, y);
                         dist += d;
-                        Trace.WriteLine("x: " + x + ", y: " + y + ", winner: " + wanii + ", dist: " + d);
+                        Trace.WriteLine("x: " + x + ", y: " + y + ", winner: " + centerIndex + ", dist: " + d);
                         // Each center overwrites the cell, so after the loop every cell holds the
                         // last center's index and distance.
-                        chunk[j] = new KeyValuePair<int, float>(wanii, d);
+                        chunk[j] = new KeyValuePair<int, float>(centerIndex, d);
                         y += deltay;
                     }
                     x += deltax;
@@ -171,14 +171,14 @@ namespace WelriTec
             var winner = -1;
             var ndist = float.MaxValue;
           
-            for (int wanii = 0; wanii < centers.Count; wanii++)
+            for (int centerIndex = 0; centerIndex < centers.Count; centerIndex++)
             {
-                var center = centers[wanii];
-                var _d = Distance(center, x, y);
-                if (_d < ndist)
+                var center = centers[centerIndex];
+                var d = Distance(center, x, y);
+                if (d < ndist)
                 {
-                    winner = wanii;
-                    ndist = _d;
+                    winner = centerIndex;
+                    ndist = d;
                 }
             }
 
