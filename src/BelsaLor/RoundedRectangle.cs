@@ -32,18 +32,18 @@ namespace BelsaLor {
 			int yt = y;
 			int yb = y + height;
 
-			// The straight edges run between these points, one radius in from each side: xr_c is
-			// the left edge plus radius, and xl_c is the right edge minus radius.
-			int xl_c = xr - radius;
-			int xr_c = x + radius;
+			// The straight edges run between these points, one radius in from each side: xl_c is
+			// the left edge plus radius, and xr_c is the right edge minus radius.
+			int xr_c = xr - radius;
+			int xl_c = x + radius;
 			int yt_c = yt + radius;
 			int yb_c = yb - radius;
 
 			// Each arc is drawn inside a square one diameter wide that sits in its corner. For
 			// example, radius 5 gives a 10x10 square.
 			int dia = (radius * 2);
-			int xl_cd = xr - dia;
-			int yt_cd = yb - (radius*2);
+			int xr_cd = xr - dia;
+			int yb_cd = yb - dia;
 
 
 
@@ -55,20 +55,20 @@ namespace BelsaLor {
 			else {
 				// Draw a top left square corner instead
 				path.AddLine(xl, yt_c, xl, yt);
-				path.AddLine(xl, yt, xr_c, yt);
+				path.AddLine(xl, yt, xl_c, yt);
 			}
 
 			// Go right towards right corner. 
-			path.AddLine(xr_c, yt, xl_c, yt);
+			path.AddLine(xl_c, yt, xr_c, yt);
 
 			// A corner is rounded only when its flag bit is set and radius is positive, so radius
 			// 0 always gives square corners.
 			if (((int)corners & (int)RectangleCorners.TopRight) > 0 && radius>0)
 				// Draw a nice curvy corner as the top right corner
-				path.AddArc(xl_cd, yt, dia, dia, 270, 90);
+				path.AddArc(xr_cd, yt, dia, dia, 270, 90);
 			else {
 				// Draw a normal square corner instead
-				path.AddLine(xr_c, yt, xr, yt);
+				path.AddLine(xl_c, yt, xr, yt);
 				path.AddLine(xr, yt, xr, yt_c);
 			}
 
@@ -78,23 +78,23 @@ namespace BelsaLor {
 			// Bottom corners. ---------------------------------------------------
 			if (((int)corners & (int)RectangleCorners.BottomRight) > 0 && radius>0)
 				// Draw a nice curvy corner as the bottom right corner
-				path.AddArc(xl_cd, yt_cd, dia, dia, 0, 90);
+				path.AddArc(xr_cd, yb_cd, dia, dia, 0, 90);
 			else {
 				// Draw a normal square corner instead
 				path.AddLine(xr, yb_c, xr, yb);
-				path.AddLine(xr, yb, xl_c, yb);
+				path.AddLine(xr, yb, xr_c, yb);
 			}
 
 			// Go left towards bottom left corner. 
-			path.AddLine(xl_c, yb, xr_c, yb);
+			path.AddLine(xr_c, yb, xl_c, yb);
 
 
 			if (((int)corners & (int)RectangleCorners.BottomLeft) > 0 && radius>0)
 				// Draw a nice curvy corner as the bottom left corner
-				path.AddArc(xl, yt_cd, dia, dia, 90, 90);
+				path.AddArc(xl, yb_cd, dia, dia, 90, 90);
 			else {
 				// Draw a normal square corner instead
-				path.AddLine(xr_c, yb, xl, yb);
+				path.AddLine(xl_c, yb, xl, yb);
 				path.AddLine(xl, yb, xl, yb_c);
 			}
 
