@@ -12,11 +12,11 @@ namespace FenbeNor
         {
             get
             {
-                var par1 = base.CreateParams;
+                var cp = base.CreateParams;
                 // With this extended style the window is painted after its siblings, so what lies
                 // beneath shows through.
-                par1.ExStyle |= 0x20; // WS_EX_TRANSPARENT
-                return par1;
+                cp.ExStyle |= 0x20; // WS_EX_TRANSPARENT
+                return cp;
             }
         }
 
@@ -39,9 +39,9 @@ namespace FenbeNor
         {
             get
             {
-                var par1 = base.CreateParams;
-                par1.ExStyle |= 0x20; // WS_EX_TRANSPARENT
-                return par1;
+                var cp = base.CreateParams;
+                cp.ExStyle |= 0x20; // WS_EX_TRANSPARENT
+                return cp;
             }
         }
 

@@ -81,30 +81,30 @@ namespace WelriTec
         {
             var r = this.ClientRectangle;
             float w = r.Width;
-            float h = this.ClientRectangle.Height;
+            float h = r.Height;
 
-            float segment = (float)(Maximum - Minimum);
+            float segment = Maximum - Minimum;
 
             // Spacing between labels over the width left after the Begin and End margins, e.g.
             // width 220, margins 10 each, range 0..4 gives 50. A range of one value has no spacing.
-            var delta = segment == 0 ? 0 : (w - _begin - _end) / (segment);
+            var delta = segment == 0 ? 0 : (w - _begin - _end) / segment;
 
             // lastx is never advanced; each label position comes from lastx plus i steps.
-            float lastx = (float)_begin;
+            float lastx = _begin;
 
             // Draws Maximum - Minimum + 1 labels, numbered from 1 rather than from Minimum.
             for (int i = 0; i <= segment; i++)
             {
                 // Font height in pixels equals the control's client height so labels fill the
                 // strip; each font is disposed after its one use.
-                Font tahoma = new Font("Arial", h, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
+                Font font = new Font("Arial", h, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
 
                 var text = (i + 1) + "";
-                var size = e.Graphics.MeasureString(text, tahoma );
+                var size = e.Graphics.MeasureString(text, font );
 
-                e.Graphics.DrawString(text, tahoma, Brushes.Black, new PointF(lastx + i * delta - size.Width/2, 0) );
+                e.Graphics.DrawString(text, font, Brushes.Black, new PointF(lastx + i * delta - size.Width/2, 0) );
                 
-                tahoma.Dispose();
+                font.Dispose();
 
             }
 
