@@ -42,7 +42,7 @@ namespace WelriTec
         {
             // Copies by a serialize and read-back round trip, so the copy holds only what the
             // serializer writes.
-            return (IBoardItem)SymbolSerializer.UnserializeItem ( SymbolSerializer. Serialize((IBoardItem)this) );
+            return SymbolSerializer.UnserializeItem(SymbolSerializer.Serialize(this));
         }
     
         public void addImage(SubImage image)
@@ -89,7 +89,7 @@ namespace WelriTec
             this.FrameWidth = 1;
             this.TextColor = Color.Black;
             this.textItem = new SubImage();
-            this.textItem.setRation(-1);
+            this.textItem.setRatio(-1);
             this.textItem.X = 0;
             this.textItem.Y = 1;
             this.textItem.Width = Width;
@@ -269,9 +269,7 @@ namespace WelriTec
         {
             // RectangleF.Contains counts the left and top edges as inside and the right and bottom
             // edges as outside.
-            RectangleF temp = new RectangleF(this.x, this.y, this.w, this.h);
-
-            return temp.Contains(cx, cy);
+            return Rect.Contains(cx, cy);
         }
 
         public PointF Location

@@ -93,20 +93,18 @@ namespace WelriTec
         }
         protected override void OnPaint(PaintEventArgs e)
         {
-            int H = Height;
-            int W = Width;
             // The 5-pixel border width is also passed to the path builder together with the corner
             // size of 10.
             Pen p = new Pen(borderColor, 5);
-            Brush g = new SolidBrush(bkgColor);
-            GraphicsPath path = RoundedRectangle.Create(0, 0,W,H , 10, (int)p.Width);
+            Brush brush = new SolidBrush(bkgColor);
+            GraphicsPath path = RoundedRectangle.Create(0, 0, Width, Height, 10, (int)p.Width);
 
-            e.Graphics.FillPath(g, path);
+            e.Graphics.FillPath(brush, path);
             e.Graphics.DrawPath(p, path);
 
             // The brush, pen and path are created on every paint, so they are released here each
             // time.
-            g.Dispose();
+            brush.Dispose();
             p.Dispose();
             path.Dispose();
         }

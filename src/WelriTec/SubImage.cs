@@ -10,7 +10,7 @@ namespace WelriTec
     {
         public const float DEF_W = 28;
         public const float DEF_H = 28;
-        const float minImgEnge =  7;
+        const float minImgEdge =  7;
 
 
 
@@ -19,7 +19,7 @@ namespace WelriTec
         /// <summary>
         /// wToH is width divided by height. While it is 0, setRect skips the aspect-ratio step.
         /// </summary>
-        public void setRation(float ratio)
+        public void setRatio(float ratio)
         {
             wToH = ratio;
         }
@@ -28,8 +28,8 @@ namespace WelriTec
         {
             imageBody = Image.FromStream(DataRouter.getInstance().getStream(fc, Path));
             // The ratio comes from the loaded pixels. For example, a 200x100 image gives 2,
-            // replacing any value set through setRation.
-            wToH = (float)imageBody.Width / (float)imageBody.Height;
+            // replacing any value set through setRatio.
+            wToH = (float)imageBody.Width / imageBody.Height;
         }
         public Image Image
         {
@@ -39,7 +39,6 @@ namespace WelriTec
         
         public void ObeyRatio(float ow, float oh)
         {
-            float r = ow / oh;
             // Height is recalculated from the current Width and the stored ratio; with no ratio
             // yet (0), as in setRect, the size is left as it is.
             if (wToH > 0)
@@ -70,8 +69,7 @@ namespace WelriTec
         public PointF Location 
         { 
             get {
-                PointF pt = new PointF(x, y);
-                return pt;
+                return new PointF(x, y);
             } set {
                 x = value.X;
                 y = value.Y;
@@ -89,8 +87,8 @@ namespace WelriTec
             Heigh = h;
             Width = w;
 
-            if (Width < minImgEnge) Width = minImgEnge;
-            if (Heigh < minImgEnge) Heigh = minImgEnge;
+            if (Width < minImgEdge) Width = minImgEdge;
+            if (Heigh < minImgEdge) Heigh = minImgEdge;
 
             if (wToH > 0)
             {
@@ -134,7 +132,7 @@ namespace WelriTec
 
 
         /// <summary>
-        /// convenience, shot for X
+        /// convenience, short for X
         /// </summary>
         public float Left
         {
@@ -143,7 +141,7 @@ namespace WelriTec
         }
 
         /// <summary>
-        /// convenience: shot for X+Width
+        /// convenience: short for X+Width
         /// </summary>
         public float Right
         {
@@ -152,7 +150,7 @@ namespace WelriTec
         }
 
         /// <summary>
-        /// convenience, shot for Y
+        /// convenience, short for Y
         /// </summary>
         public float Top
         {
@@ -161,7 +159,7 @@ namespace WelriTec
         }
 
         /// <summary>
-        /// convenience: shot for Y+Heigh
+        /// convenience: short for Y+Heigh
         /// </summary>
         public float Bottom
         {

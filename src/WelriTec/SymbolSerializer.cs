@@ -130,11 +130,8 @@ class SymbolSerializer {
             Images = item.getImages().Select(p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh })
         });
 
-        Dictionary<String, Object> tmp = new Dictionary<string, object>();
-
 		System.Web.Script.Serialization.JavaScriptSerializer jsSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-		string json = jsSerializer.Serialize(items);
-		return json;
+		return jsSerializer.Serialize(items);
 	}
     /// <summary>
     /// Same item layout as Serialize(IBoard), but only the selected items are written and there is

@@ -81,7 +81,7 @@ namespace WelriTec.Tests
         public void SubImageResize_KeepsItsRatio()
         {
             SubImage img = new SubImage();
-            img.setRation(2);
+            img.setRatio(2);
             Assert.True(img.ResizeBy(ResizerMode.R, 12, 0));
             Assert.Equal(40, img.Width);
             Assert.Equal(20, img.Heigh);
