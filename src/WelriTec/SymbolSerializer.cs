@@ -21,24 +21,24 @@ class SymbolSerializer {
 	public static string Serialize(IBoard board)
 	{
 		List<Object> items = new List<Object>();
-		foreach(IBoardItem qt in board.getItems())
+		foreach(IBoardItem item in board.getItems())
 		{
 			// Colours are stored as signed ARGB ints (opaque white is -1) and restored with
 			// Color.FromArgb.
 			items.Add( new
 				{
-					Text = qt.Text,
-					FontName = qt.FontName,
-					TextHeight = qt.TextHeight,
-					X = qt.X,
-					Y = qt.Y,
-					Width = qt.Width,
-					Heigh = qt.Heigh, 
-					FrameWidth = qt.FrameWidth,
-					CornerRadius = qt.CornerRadius,
-					BorderColor = qt.BorderColor.ToArgb(),
-					FillColor = qt.FillColor.ToArgb(),
-					Images = qt.getImages().Select( p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh } )					
+					Text = item.Text,
+					FontName = item.FontName,
+					TextHeight = item.TextHeight,
+					X = item.X,
+					Y = item.Y,
+					Width = item.Width,
+					Heigh = item.Heigh, 
+					FrameWidth = item.FrameWidth,
+					CornerRadius = item.CornerRadius,
+					BorderColor = item.BorderColor.ToArgb(),
+					FillColor = item.FillColor.ToArgb(),
+					Images = item.getImages().Select( p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh } )					
 				});
 
 		}
@@ -67,23 +67,23 @@ class SymbolSerializer {
 	{
 		JArray jsItems = JArray.Parse(desc);
 
-		JObject jsonBoard = (JObject)jsItems[0];
+		JObject jsonItem = (JObject)jsItems[0];
 
-		IBoardItem qt = new BoardItem();
-		qt.Text = (string) jsonBoard["Text"];
-		qt.X = (float) jsonBoard["X"];
-		qt.Y = (float) jsonBoard["Y"];
-		qt.Width = (float) jsonBoard["Width"];
-		qt.Heigh= (float) jsonBoard["Heigh"];
-		qt.FrameWidth= (float) jsonBoard["FrameWidth"];
-		qt.CornerRadius = (float) jsonBoard["CornerRadius"];
+		IBoardItem item = new BoardItem();
+		item.Text = (string) jsonItem["Text"];
+		item.X = (float) jsonItem["X"];
+		item.Y = (float) jsonItem["Y"];
+		item.Width = (float) jsonItem["Width"];
+		item.Heigh= (float) jsonItem["Heigh"];
+		item.FrameWidth= (float) jsonItem["FrameWidth"];
+		item.CornerRadius = (float) jsonItem["CornerRadius"];
 
-		qt.FontName = (string) jsonBoard["FontName"];
-		qt.TextHeight = (float) jsonBoard["TextHeight"];
-		qt.BorderColor = Color.FromArgb((int) jsonBoard["BorderColor"] );
-		qt.FillColor = Color.FromArgb((int) jsonBoard["FillColor"]);
+		item.FontName = (string) jsonItem["FontName"];
+		item.TextHeight = (float) jsonItem["TextHeight"];
+		item.BorderColor = Color.FromArgb((int) jsonItem["BorderColor"] );
+		item.FillColor = Color.FromArgb((int) jsonItem["FillColor"]);
 
-		JArray jsonImages = (JArray)jsonBoard["Images"];
+		JArray jsonImages = (JArray)jsonItem["Images"];
 		for(int j=0;j<jsonImages.Count;j++)
 		{
 			JObject ji = (JObject)jsonImages[j];
@@ -98,12 +98,12 @@ class SymbolSerializer {
 			// An entry with a null Path goes to SetText. Only entries that have a path are added
 			// as images.
 			if( o.Path == null)
-				qt.SetText(o);
+				item.SetText(o);
 			else
-				qt.addImage(o);
+				item.addImage(o);
 
 		}
-		return qt;
+		return item;
 
 	}
 
@@ -140,22 +140,22 @@ class SymbolSerializer {
     public static string SerializeSelected(IBoard board)
     {
         List<Object> items = new List<Object>();
-        foreach (IBoardItem qt in board.GetSelectedItems())
+        foreach (IBoardItem item in board.GetSelectedItems())
         {
             items.Add(new
             {
-                Text = qt.Text,
-                FontName = qt.FontName,
-                TextHeight = qt.TextHeight,
-                X = qt.X,
-                Y = qt.Y,
-                Width = qt.Width,
-                Heigh = qt.Heigh,
-                FrameWidth = qt.FrameWidth,
-                CornerRadius = qt.CornerRadius,
-                BorderColor = qt.BorderColor.ToArgb(),
-                FillColor = qt.FillColor.ToArgb(),
-                Images = qt.getImages().Select(p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh })
+                Text = item.Text,
+                FontName = item.FontName,
+                TextHeight = item.TextHeight,
+                X = item.X,
+                Y = item.Y,
+                Width = item.Width,
+                Heigh = item.Heigh,
+                FrameWidth = item.FrameWidth,
+                CornerRadius = item.CornerRadius,
+                BorderColor = item.BorderColor.ToArgb(),
+                FillColor = item.FillColor.ToArgb(),
+                Images = item.getImages().Select(p => new { Path = p.Path, X = p.X, Y = p.Y, Width = p.Width, Heigh = p.Heigh })
             });
 
         }
@@ -178,9 +178,9 @@ class SymbolSerializer {
         public static HashSet<string> GetFiles(IBoard board)
         {
             HashSet<string> files = new HashSet<string>();
-            foreach (IBoardItem qt in board.getItems())
+            foreach (IBoardItem item in board.getItems())
             {
-                foreach (string f in qt.getImages().Select(a => a.Path))
+                foreach (string f in item.getImages().Select(a => a.Path))
                     if (f != null && f.Length > 0)
                         files.Add(f);
             }
@@ -200,23 +200,23 @@ class SymbolSerializer {
 		var jsItems = (JArray)json["Items"];
 		for (int i = 0; i < jsItems.Count; i++)
 		{
-			JObject jsonBoard = (JObject)jsItems[i];
+			JObject jsonItem = (JObject)jsItems[i];
 
-			IBoardItem qt = new BoardItem();
-			qt.Text = (string)jsonBoard["Text"];
-			qt.X = (float)jsonBoard["X"];
-			qt.Y = (float)jsonBoard["Y"];
-			qt.Width = (float)jsonBoard["Width"];
-			qt.Heigh = (float)jsonBoard["Heigh"];
-			qt.FrameWidth = (float)jsonBoard["FrameWidth"];
-			qt.CornerRadius = (float)jsonBoard["CornerRadius"];
+			IBoardItem item = new BoardItem();
+			item.Text = (string)jsonItem["Text"];
+			item.X = (float)jsonItem["X"];
+			item.Y = (float)jsonItem["Y"];
+			item.Width = (float)jsonItem["Width"];
+			item.Heigh = (float)jsonItem["Heigh"];
+			item.FrameWidth = (float)jsonItem["FrameWidth"];
+			item.CornerRadius = (float)jsonItem["CornerRadius"];
 
-			qt.FontName = (string)jsonBoard["FontName"];
-			qt.TextHeight = (float)jsonBoard["TextHeight"];
-			qt.BorderColor = Color.FromArgb((int)jsonBoard["BorderColor"]);
-			qt.FillColor = Color.FromArgb((int)jsonBoard["FillColor"]);
+			item.FontName = (string)jsonItem["FontName"];
+			item.TextHeight = (float)jsonItem["TextHeight"];
+			item.BorderColor = Color.FromArgb((int)jsonItem["BorderColor"]);
+			item.FillColor = Color.FromArgb((int)jsonItem["FillColor"]);
 
-			JArray jsonImages = (JArray)jsonBoard["Images"];
+			JArray jsonImages = (JArray)jsonItem["Images"];
 			for (int j = 0; j < jsonImages.Count; j++)
 			{
 				JObject ji = (JObject)jsonImages[j];
@@ -229,11 +229,11 @@ class SymbolSerializer {
 				o.Heigh = (float)ji["Heigh"];
 
 				if (o.Path == null)
-					qt.SetText(o);
+					item.SetText(o);
 				else
-					qt.addImage(o);
+					item.addImage(o);
 			}
-            bl.Add(qt);
+            bl.Add(item);
 		}
 		return bl;
     }
@@ -253,22 +253,22 @@ class SymbolSerializer {
 		ed.BoardSize = new SizeF((float)json["Width"], (float)json["Heigh"]);
 		for (int i = 0; i < jsItems.Count; i++)
 		{
-			JObject jsonBoard = (JObject)jsItems[i];
+			JObject jsonItem = (JObject)jsItems[i];
 
-			IBoardItem qt = new BoardItem();
-			qt.Text = (string)jsonBoard["Text"];
-			qt.FontName = (string)jsonBoard["FontName"];
-			qt.TextHeight = (float)jsonBoard["TextHeight"];
-			qt.X = (float)jsonBoard["X"];
-			qt.Y = (float)jsonBoard["Y"];
-			qt.Width = (float)jsonBoard["Width"];
-			qt.Heigh= (float)jsonBoard["Heigh"];
-			qt.FrameWidth= (float)jsonBoard["FrameWidth"];
-			qt.CornerRadius = (float)jsonBoard["CornerRadius"];
-			qt.BorderColor = Color.FromArgb((int) jsonBoard["BorderColor"] );
-			qt.FillColor = Color.FromArgb((int) jsonBoard["FillColor"]);
+			IBoardItem item = new BoardItem();
+			item.Text = (string)jsonItem["Text"];
+			item.FontName = (string)jsonItem["FontName"];
+			item.TextHeight = (float)jsonItem["TextHeight"];
+			item.X = (float)jsonItem["X"];
+			item.Y = (float)jsonItem["Y"];
+			item.Width = (float)jsonItem["Width"];
+			item.Heigh= (float)jsonItem["Heigh"];
+			item.FrameWidth= (float)jsonItem["FrameWidth"];
+			item.CornerRadius = (float)jsonItem["CornerRadius"];
+			item.BorderColor = Color.FromArgb((int) jsonItem["BorderColor"] );
+			item.FillColor = Color.FromArgb((int) jsonItem["FillColor"]);
 
-			JArray jsonImages = (JArray)jsonBoard["Images"];
+			JArray jsonImages = (JArray)jsonItem["Images"];
 			for(int j=0;j<jsonImages.Count;j++)
 			{
 				JObject ji = (JObject)jsonImages[j];
@@ -281,12 +281,12 @@ class SymbolSerializer {
 				o.Heigh = (float)ji["Heigh"];
 
 				if( o.Path == null)
-					qt.SetText(o);
+					item.SetText(o);
 				else
-					qt.addImage(o);
+					item.addImage(o);
 
 			}
-            bl.Add(qt);
+            bl.Add(item);
 
 		}
 
