@@ -8,7 +8,7 @@ namespace WelriTec
 {
     public class BoardItem : IBoardItem
     {
-        //  need list because can have multiple renderigns within a single symbol
+        //  need list because can have multiple renderings within a single symbol
         private List<SubImage> images = new List<SubImage>();
 
         

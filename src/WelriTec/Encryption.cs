@@ -52,9 +52,9 @@ namespace WelriTec
         {
             init();
             MemoryStream ms = new MemoryStream();
-            CryptoStream src = new CryptoStream(ms, decryptor, CryptoStreamMode.Write);
-            src.Write(input, 0, input.Length);
-            src.FlushFinalBlock();
+            CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write);
+            cs.Write(input, 0, input.Length);
+            cs.FlushFinalBlock();
             ms.Position = 0;
             return ms;
         }
@@ -62,18 +62,18 @@ namespace WelriTec
         public static Stream Decrypt(Stream ms)
         {
             init();
-            CryptoStream src = new CryptoStream(ms, decryptor, CryptoStreamMode.Write);
+            CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write);
 
-            return src;
+            return cs;
         }
 
         public static Byte[] Encrypt(Byte[] input)
         {
             init();
             MemoryStream ms = new MemoryStream();
-            CryptoStream src = new CryptoStream(ms, encryptor, CryptoStreamMode.Write);
-            src.Write(input, 0, input.Length);
-            src.FlushFinalBlock();
+            CryptoStream cs = new CryptoStream(ms, encryptor, CryptoStreamMode.Write);
+            cs.Write(input, 0, input.Length);
+            cs.FlushFinalBlock();
             return ms.ToArray();
         }
     }

@@ -91,7 +91,7 @@ namespace WelriTec {
         private void leftImageClick(object sender, EventArgs e) {
 
             TemplateThumbViewer t = (TemplateThumbViewer) sender;
-            Trace.WriteLine("open: " + (String) t.Tag);
+            Trace.WriteLine("open: " + t.Tag);
             this.owner.LoadTemplate((String) t.Tag);
             this.Close();
         }
